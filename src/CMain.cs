@@ -123,11 +123,11 @@ namespace obvomex
                         if (!System.IO.Path.IsPathRooted(workingDir))
                         {
                             // A relative clientDir is joined to the current directory.
-                            workingDir = Environment.CurrentDirectory + "\\" + workingDir;
+                            workingDir = Environment.CurrentDirectory + System.IO.Path.DirectorySeparatorChar + workingDir;
                         }
                     }
-                    if(!workingDir.EndsWith("\\")){
-                        workingDir += "\\";
+                    if(!workingDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString())){
+                        workingDir += System.IO.Path.DirectorySeparatorChar;
                     }
                     pc.StartInfo.WorkingDirectory = workingDir;
                     // The file name is taken relative to the working directory and is not checked
