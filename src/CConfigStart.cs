@@ -39,10 +39,11 @@ namespace obvomex
         {
             // Any failure, such as a missing file or a null clientDir, stops reading quietly;
             // whatever was already set stays.
+            XmlReader configReader = null;
             try
             {
                 designs = new Dictionary<string, CConfigDesign>();
-                XmlReader configReader = XmlReader.Create(_xmlFile);
+                configReader = XmlReader.Create(_xmlFile);
 
                 // 루트 엘리먼트로 이동합니다.
                 configReader.MoveToContent();
@@ -85,6 +86,7 @@ namespace obvomex
                         }
                     }
                 }
+                configReader.Close();
 
                 // Throws when clientDir is null, so with no client element no design is applied.
                 configReader = XmlReader.Create(System.IO.Path.Combine(CConfigStart.clientDir, "config.xml"));
@@ -122,6 +124,10 @@ namespace obvomex
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (configReader != null) configReader.Close();
             }
         }
     }

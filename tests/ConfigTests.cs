@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 namespace obvomex.Tests
@@ -35,8 +36,11 @@ namespace obvomex.Tests
         [Fact]
         public void UnknownDesignKeyKeepsTheEarlierLook()
         {
-            Read(TestFolder.Make("", "a"));
-            Read(TestFolder.Make("", "unknown"));
+            string dir = TestFolder.Make("", "a");
+            Read(dir);
+            // The launcher has let go of the client's config.xml, so it can be written again.
+            File.WriteAllText(Path.Combine(dir, "client", "config.xml"), "<config><design key=\"unknown\"/></config>");
+            Read(dir);
 
             Assert.Equal(300, CConfigStart.screenWidth);
             Assert.Equal("start.png", CConfigStart.imageStart);
