@@ -137,6 +137,7 @@ namespace obvomex
 
                     pc.WaitForExit();
                     _retCode = pc.ExitCode;
+                    pc.Dispose();
                 }
             }
             catch 
@@ -152,7 +153,9 @@ namespace obvomex
             {
                 if (CConfigStart.imageRun != null && CConfigStart.imageRun.Length > 0)
                 {
+                    Image oldImage = myForm.BackgroundImage;
                     myForm.BackgroundImage = new System.Drawing.Bitmap(CConfigStart.imageRun);
+                    if (oldImage != null) oldImage.Dispose();
                 }
             }
             catch
@@ -181,7 +184,9 @@ namespace obvomex
                     {
                         if (CConfigStart.imageError[_retCode - 1] != null && CConfigStart.imageError[_retCode - 1].Length > 0)
                         {
+                            Image oldImage = myForm.BackgroundImage;
                             myForm.BackgroundImage = new System.Drawing.Bitmap(CConfigStart.imageError[_retCode - 1]);
+                            if (oldImage != null) oldImage.Dispose();
                         }
                     }
                 }
